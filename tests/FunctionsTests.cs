@@ -5,6 +5,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Threading.Tasks;
 using Android.Runtime;
 using Firebase;
@@ -116,6 +117,25 @@ namespace Firebase.Functions.Tests {
 		public void NullNameIsRejectedByJava ()
 		{
 			Assert.Throws<Java.Lang.NullPointerException> (() => Functions ().GetHttpsCallable (null));
+		}
+
+		// A fresh load of the binding and its runtime, in which no app was initialized.
+		class Fresh : AssemblyLoadContext {
+			public Fresh () : base (true) {}
+			protected override Assembly? Load (AssemblyName name)
+			{
+				var path = System.IO.Path.Combine (AppContext.BaseDirectory, name.Name + ".dll");
+				return name.Name is "Stubs" or "Firebase.Functions" ? LoadFromAssemblyPath (path) : null;
+			}
+		}
+
+		[Fact]
+		public void InstanceWithoutDefaultAppThrows ()
+		{
+			var binding = new Fresh ().LoadFromAssemblyName (typeof (FirebaseFunctions).Assembly.GetName ());
+			var instance = binding.GetType ("Firebase.Functions.FirebaseFunctions")!.GetProperty ("Instance")!;
+			var error = Assert.Throws<TargetInvocationException> (() => instance.GetValue (null));
+			Assert.Equal ("Java.Lang.IllegalStateException", error.InnerException!.GetType ().FullName);
 		}
 
 		// Java reaches a managed override through the handler that the Register attribute names.
