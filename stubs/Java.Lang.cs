@@ -4,6 +4,7 @@
  * object and is that object's managed peer until another wrapper takes its place.
  */
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,8 @@ namespace Java.Lang {
 	public class Object {
 		static readonly JniPeerMembers _members = new XAPeerMembers ("java/lang/Object", typeof (Object));
 		static readonly ConditionalWeakTable<object, Object> peers = new ();
+		// Found once per Java-side type and wanted type: the search scans every type of the loaded assemblies.
+		static readonly ConcurrentDictionary<(Type, Type), Type> wrappers = new ();
 
 		public Object (IntPtr javaReference, JniHandleOwnership transfer)
 		{
@@ -50,7 +53,8 @@ namespace Java.Lang {
 				return existing;
 			}
 			var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			return (T) Activator.CreateInstance (WrapperOf (target.GetType (), typeof (T)), flags, null, new object [] { handle, transfer }, null)!;
+			var wrapper = wrappers.GetOrAdd ((target.GetType (), typeof (T)), key => WrapperOf (key.Item1, key.Item2));
+			return (T) Activator.CreateInstance (wrapper, flags, null, new object [] { handle, transfer }, null)!;
 		}
 
 		// The managed type registered for the object's Java class, or its nearest superclass, that fits wanted.

@@ -198,7 +198,7 @@ namespace JavaSide {
 			case IDictionary<object, object?> map:
 				writer.WriteStartObject ();
 				foreach (var entry in map) {
-					writer.WritePropertyName (KeyText (entry.Key));
+					writer.WritePropertyName (Convert.ToString (entry.Key, System.Globalization.CultureInfo.InvariantCulture)!);
 					Write (writer, entry.Value);
 				}
 				writer.WriteEndObject ();
@@ -213,8 +213,6 @@ namespace JavaSide {
 				throw new IllegalArgumentException ($"Object cannot be encoded in JSON: {value}");
 			}
 		}
-
-		static string KeyText (object key) => key as string ?? Convert.ToString (key, System.Globalization.CultureInfo.InvariantCulture)!;
 
 		static object? Decode (JsonElement value) => value.ValueKind switch {
 			JsonValueKind.String => value.GetString (),
