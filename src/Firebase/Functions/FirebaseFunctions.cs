@@ -157,7 +157,7 @@ namespace Firebase.Functions {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				// Objects are passed by their existing handle, with IntPtr.Zero for a Java null.
 				// No new reference is created, so nothing needs deleting afterwards.
-				__args [0] = new JniArgumentValue (url == null ? IntPtr.Zero : ((global::Java.Lang.Object) url).Handle);
+				__args [0] = new JniArgumentValue (url == null ? IntPtr.Zero : url.Handle);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("getHttpsCallableFromUrl.(Ljava/net/URL;)Lcom/google/firebase/functions/HttpsCallableReference;", this, __args);
 				return global::Java.Lang.Object.GetObject<global::Firebase.Functions.HttpsCallableReference> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
@@ -176,7 +176,7 @@ namespace Firebase.Functions {
 			// null app reaches Java as a null reference.
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
-				__args [0] = new JniArgumentValue (app == null ? IntPtr.Zero : ((global::Java.Lang.Object) app).Handle);
+				__args [0] = new JniArgumentValue (app == null ? IntPtr.Zero : app.Handle);
 				var __rm = _members.StaticMethods.InvokeObjectMethod ("getInstance.(Lcom/google/firebase/FirebaseApp;)Lcom/google/firebase/functions/FirebaseFunctions;", __args);
 				return global::Java.Lang.Object.GetObject<global::Firebase.Functions.FirebaseFunctions> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
@@ -196,7 +196,7 @@ namespace Firebase.Functions {
 				// Slot order must follow the Java signature: slot 0 holds the app handle and slot
 				// 1 the region string.
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
-				__args [0] = new JniArgumentValue (app == null ? IntPtr.Zero : ((global::Java.Lang.Object) app).Handle);
+				__args [0] = new JniArgumentValue (app == null ? IntPtr.Zero : app.Handle);
 				__args [1] = new JniArgumentValue (native_region);
 				var __rm = _members.StaticMethods.InvokeObjectMethod ("getInstance.(Lcom/google/firebase/FirebaseApp;Ljava/lang/String;)Lcom/google/firebase/functions/FirebaseFunctions;", __args);
 				return global::Java.Lang.Object.GetObject<global::Firebase.Functions.FirebaseFunctions> (__rm.Handle, JniHandleOwnership.TransferLocalRef);

@@ -142,7 +142,7 @@ namespace Firebase.Functions {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				// The payload must already be a Java object, so a C# value has to be wrapped as
 				// Java.Lang.Object first. A null payload becomes IntPtr.Zero, a Java null.
-				__args [0] = new JniArgumentValue (data == null ? IntPtr.Zero : ((global::Java.Lang.Object) data).Handle);
+				__args [0] = new JniArgumentValue (data == null ? IntPtr.Zero : data.Handle);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("call.(Ljava/lang/Object;)Lcom/google/android/gms/tasks/Task;", this, __args);
 				return global::Java.Lang.Object.GetObject<global::Android.Gms.Tasks.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
@@ -181,7 +181,7 @@ namespace Firebase.Functions {
 				// Example: SetTimeout(30, TimeUnit.Seconds) puts 30 in slot 0 as a jlong and the
 				// TimeUnit object's handle in slot 1. The amount and its unit travel separately.
 				__args [0] = new JniArgumentValue (timeout);
-				__args [1] = new JniArgumentValue (units == null ? IntPtr.Zero : ((global::Java.Lang.Object) units).Handle);
+				__args [1] = new JniArgumentValue (units == null ? IntPtr.Zero : units.Handle);
 				// Returns nothing, so any effect stays in the Java object behind this wrapper.
 				// WithTimeout, by contrast, hands back a reference.
 				_members.InstanceMethods.InvokeVirtualVoidMethod ("setTimeout.(JLjava/util/concurrent/TimeUnit;)V", this, __args);
@@ -219,7 +219,7 @@ namespace Firebase.Functions {
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 				__args [0] = new JniArgumentValue (timeout);
-				__args [1] = new JniArgumentValue (units == null ? IntPtr.Zero : ((global::Java.Lang.Object) units).Handle);
+				__args [1] = new JniArgumentValue (units == null ? IntPtr.Zero : units.Handle);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("withTimeout.(JLjava/util/concurrent/TimeUnit;)Lcom/google/firebase/functions/HttpsCallableReference;", this, __args);
 				// The Java result is wrapped with ownership of its local reference, and callers
 				// continue with the returned wrapper.
