@@ -97,8 +97,7 @@ namespace Firebase.Functions {
 		{
 			global::Firebase.Functions.FirebaseFunctions __this = global::Java.Lang.Object.GetObject<global::Firebase.Functions.FirebaseFunctions> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? name = JNIEnv.GetString (native_name, JniHandleOwnership.DoNotTransfer)!;
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetHttpsCallable (name));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.GetHttpsCallable (name));
 		}
 #pragma warning restore 0169
 
@@ -144,8 +143,7 @@ namespace Firebase.Functions {
 			// The URL arrives as a Java object reference and is wrapped without taking ownership,
 			// since the Java caller still holds it.
 			global::Java.Net.URL? url = global::Java.Lang.Object.GetObject<global::Java.Net.URL> (native_url, JniHandleOwnership.DoNotTransfer)!;
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetHttpsCallableFromUrl (url));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.GetHttpsCallableFromUrl (url));
 		}
 #pragma warning restore 0169
 

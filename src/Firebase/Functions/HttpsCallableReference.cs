@@ -77,8 +77,7 @@ namespace Firebase.Functions {
 				const string __id = "getTimeout.()J";
 				// Null arguments match the ()J signature: no parameters, and a Java long copied
 				// straight into the C# long.
-				var __rm = _members.InstanceMethods.InvokeVirtualInt64Method (__id, this, null);
-				return __rm;
+				return _members.InstanceMethods.InvokeVirtualInt64Method (__id, this, null);
 			}
 		}
 
@@ -98,8 +97,7 @@ namespace Firebase.Functions {
 		static IntPtr n_Call (IntPtr jnienv, IntPtr native__this)
 		{
 			global::Firebase.Functions.HttpsCallableReference __this = global::Java.Lang.Object.GetObject<global::Firebase.Functions.HttpsCallableReference> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Call ());
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.Call ());
 		}
 #pragma warning restore 0169
 
@@ -129,8 +127,7 @@ namespace Firebase.Functions {
 			// Unlike the handle for this, data is not forced non-null: Java may pass null, and
 			// Call then receives null.
 			global::Java.Lang.Object? data = global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (native_data, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Call (data));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.Call (data));
 		}
 #pragma warning restore 0169
 
@@ -207,8 +204,7 @@ namespace Firebase.Functions {
 		{
 			global::Firebase.Functions.HttpsCallableReference __this = global::Java.Lang.Object.GetObject<global::Firebase.Functions.HttpsCallableReference> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			global::Java.Util.Concurrent.TimeUnit? units = global::Java.Lang.Object.GetObject<global::Java.Util.Concurrent.TimeUnit> (native_units, JniHandleOwnership.DoNotTransfer);
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.WithTimeout (timeout, units));
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.WithTimeout (timeout, units));
 		}
 #pragma warning restore 0169
 

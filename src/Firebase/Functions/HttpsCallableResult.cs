@@ -50,8 +50,7 @@ namespace Firebase.Functions {
 			global::Firebase.Functions.HttpsCallableResult __this = global::Java.Lang.Object.GetObject<global::Firebase.Functions.HttpsCallableResult> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The property value is handed back to Java as a new local reference, which the Java
 			// caller owns.
-			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Data);
-			return __ret;
+			return JNIEnv.ToLocalJniHandle (__this.Data);
 		}
 #pragma warning restore 0169
 
