@@ -74,10 +74,9 @@ namespace Firebase.Functions {
 			// Register sits on the getter, because getTimeout maps to the property's get accessor.
 			[global::Android.Runtime.Register ("getTimeout", "()J", "GetGetTimeoutHandler")]
 			get {
-				const string __id = "getTimeout.()J";
 				// Null arguments match the ()J signature: no parameters, and a Java long copied
 				// straight into the C# long.
-				return _members.InstanceMethods.InvokeVirtualInt64Method (__id, this, null);
+				return _members.InstanceMethods.InvokeVirtualInt64Method ("getTimeout.()J", this, null);
 			}
 		}
 
@@ -107,8 +106,7 @@ namespace Firebase.Functions {
 		{
 			// A zero-argument call sends no payload. The returned Task is wrapped and owns its
 			// local reference, or is null for a zero handle.
-			const string __id = "call.()Lcom/google/android/gms/tasks/Task;";
-			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);
+			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("call.()Lcom/google/android/gms/tasks/Task;", this, null);
 			return global::Java.Lang.Object.GetObject<global::Android.Gms.Tasks.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 		}
 

@@ -58,8 +58,7 @@ namespace Firebase.Functions {
 		public unsafe virtual global::Java.Lang.Object? Data {
 			[global::Android.Runtime.Register ("getData", "()Ljava/lang/Object;", "GetGetDataHandler")]
 			get {
-				const string __id = "getData.()Ljava/lang/Object;";
-				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);
+				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("getData.()Ljava/lang/Object;", this, null);
 				// Typed only as Java.Lang.Object, so callers convert it to the concrete Java type
 				// they expect. A zero handle from Java gives null.
 				return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
